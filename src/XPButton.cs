@@ -1,0 +1,6 @@
+namespace ZENLEREX.Win.UserControl.XPButton
+{
+	public class XPButton : System.Windows.Forms.Button
+	{
+	}
+}
