@@ -60,7 +60,7 @@ namespace ZENLEREX.Win.Frm
 		}
 		#endregion
 		#region --输入数据--
-		public System.Windows.Forms.Control FindControl(string Name)
+		public Control FindControl(string Name)
 		{
 			return Controls[Name];
 		}
